@@ -36,10 +36,10 @@ public static class Program
 
 		Click("Option");
 		Run(0.3f);
-		Say($"Option: buttons at {Pos("Buttons")}, Back shown {GameObject.Find("Back") != null}, Setting at {Pos("Setting")}");
+		Say("Option: " + SettingsState());
 		Click("Back");
 		Run(0.3f);
-		Say($"Back: buttons at {Pos("Buttons")}, Back shown {GameObject.Find("Back") != null}, Setting at {Pos("Setting")}");
+		Say("Back: " + SettingsState());
 
 		Click("Ranking");
 		Click("Achievement");
@@ -113,6 +113,8 @@ public static class Program
 		Run(0.2f);
 		Say($"{button} -> {via} -> {Application.loadedLevelName}");
 	}
+
+	static string SettingsState() => $"buttons at {Pos("Buttons")}, Back shown {GameObject.Find("Back") != null}, Setting at {Pos("Setting")}";
 
 	static string MusicState()
 	{

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Pending = (double due, int frame, UnityEngine.MonoBehaviour owner, System.Action run);
 
 namespace UnityEngine.UI { }
 
@@ -18,7 +19,7 @@ namespace UnityEngine
 		public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		public static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		static readonly List<(double due, int frame, MonoBehaviour owner, Action run)> pending = new List<(double, int, MonoBehaviour, Action)>();
+		static readonly List<Pending> pending = new List<Pending>();
 		static double time;
 		static int frame;
 
@@ -31,7 +32,7 @@ namespace UnityEngine
 			var live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 			foreach (var b in live.Where(b => !b.started && b.enabled && !b.gameObject.destroyed).ToList()) { b.started = true; Call(b, "Start"); }
 			foreach (var b in live) if (b.started && b.enabled && !b.gameObject.destroyed) Call(b, "Update");
-			Predicate<(double due, int frame, MonoBehaviour owner, Action run)> due = e => e.due <= time && e.frame < frame;
+			Predicate<Pending> due = e => e.due <= time && e.frame < frame;
 			var ready = pending.FindAll(due);
 			pending.RemoveAll(due);
 			foreach (var e in ready) if (!e.owner.gameObject.destroyed) e.run();
