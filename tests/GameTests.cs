@@ -24,12 +24,17 @@ public class GameTests
 		Load("0_OpenScene");
 	}
 
-	static void Opens(string button, string scene)
+	/// <summary>Each button, clicked on a fresh load of the screen, opens its scene through 1_LoadScene.</summary>
+	static void OpensFrom(string screen, params (string button, string scene)[] routes)
 	{
-		Click(button);
-		Assert.Equal(("1_LoadScene", scene), (Application.loadedLevelName, Loading.LevelName));
-		Run(0.2f);
-		Assert.Equal(scene, Application.loadedLevelName);
+		foreach (var (button, scene) in routes)
+		{
+			Load(screen);
+			Click(button);
+			Assert.Equal(("1_LoadScene", scene), (Application.loadedLevelName, Loading.LevelName));
+			Run(0.2f);
+			Assert.Equal(scene, Application.loadedLevelName);
+		}
 	}
 
 	[Fact]
@@ -39,9 +44,7 @@ public class GameTests
 		InfoVo.Instance.gold = 30;
 		Load("0_OpenScene");
 		Assert.Equal(("1200", "30"), (Text("Money"), Text("Gold")));
-		Opens("Play", "6_EquitScene");
-		Load("0_OpenScene");
-		Opens("AddBtn", "16_ShopScene");
+		OpensFrom("0_OpenScene", ("Play", "6_EquitScene"), ("AddBtn", "16_ShopScene"));
 	}
 
 	[Fact]
@@ -147,12 +150,7 @@ public class GameTests
 	[Fact]
 	public void UpgradeScreenOpensMissionsShopAndTitle()
 	{
-		Load("6_EquitScene");
-		Opens("BtnPlay", "2_MissionScene");
-		Load("6_EquitScene");
-		Opens("AddBtn", "16_ShopScene");
-		Load("6_EquitScene");
-		Opens("Back", "0_OpenScene");
+		OpensFrom("6_EquitScene", ("BtnPlay", "2_MissionScene"), ("AddBtn", "16_ShopScene"), ("Back", "0_OpenScene"));
 	}
 
 	[Fact]
@@ -182,11 +180,7 @@ public class GameTests
 		InfoVo.Instance.gold = 5;
 		Load("2_MissionScene");
 		Assert.Equal(("70", "5"), (Text("Money"), Text("Gold")));
-		Opens("PlayBtn", "7_GameScene");
-		Load("2_MissionScene");
-		Opens("BackBtn", "6_EquitScene");
-		Load("2_MissionScene");
-		Opens("AddBtn", "16_ShopScene");
+		OpensFrom("2_MissionScene", ("PlayBtn", "7_GameScene"), ("BackBtn", "6_EquitScene"), ("AddBtn", "16_ShopScene"));
 	}
 
 	[Fact]
