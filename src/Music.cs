@@ -76,20 +76,20 @@ public class Music : MonoBehaviour {
 	}
 	
 	void StartMusic(float vo,int music_index){
-		// On the same track, the volume rises by 0.1 per tick up to vo. first restarts the clip
-		// only until the fade-in begins.
+		// On the same track, the volume rises by 0.1 per tick up to vo. first starts the clip once,
+		// on the first tick of the track.
 		if(music_index == last_index)
 		{
 			if(first){
 				audiosorce.loop =true;
 				audiosorce.clip = clip[music_index];
 				audiosorce.Play ();
+				first = false;
 			}
 				
 			if(vo -audiosorce.volume>0.1f)
 			{
 				audiosorce.volume += 0.1f;
-				first = false;
 			}
 			else 
 				audiosorce.volume= vo;

@@ -83,11 +83,11 @@ public class OpenSceneBtn : MonoBehaviour {
 	
 	
 	void Update () {
-		// The camera orbit bounces between 22 and 32 degrees of yaw by flipping the sign of speed.
+		// The camera orbit bounces between 22 and 32 degrees of yaw by turning speed back into range.
 		if(camera.transform.eulerAngles.y>32)
-			speed = -speed;
+			speed = -Mathf.Abs(speed);
 		if(camera.transform.eulerAngles.y<22)
-			speed = - speed;
+			speed = Mathf.Abs(speed);
 		camera.transform.RotateAround(round.transform.localPosition,Vector3.up,speed * Time.deltaTime);
 		
 		

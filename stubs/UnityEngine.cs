@@ -20,7 +20,7 @@ namespace UnityEngine
 		public static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Pending> pending = new List<Pending>();
-		static double time;
+		internal static double time;
 		static int frame;
 
 		/// <summary>One frame: Start once on each new enabled behaviour, Update on each enabled one, then the due Invokes and coroutine steps.</summary>
@@ -260,7 +260,10 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume;
 		public bool loop;
-		public void Play() { }
+		double playedAt;
+		/// <summary>Seconds since the clip was last started by Play.</summary>
+		public float time => (float)(Engine.time - playedAt);
+		public void Play() => playedAt = Engine.time;
 	}
 
 	public static class Resources

@@ -239,6 +239,11 @@ public class GameTests
 		Assert.Equal(("StartBg", volume + 0.1f), (source.clip.name, source.volume));
 		Run(1);
 		Assert.Equal(0.5f, source.volume, 3);
+		Get<UISlider>("MusicSlider").value = 0.05f;
+		Music.Instance.index = 1;
+		Run(2);
+		Assert.Equal(("ForestBg", 0.05f), (source.clip.name, source.volume));
+		Assert.True(source.time > 1, "a volume of 0.1 or lower restarts the track every tick");
 	}
 
 	[Fact]
