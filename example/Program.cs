@@ -118,7 +118,7 @@ public static class Program
 
 	static string MusicState()
 	{
-		var source = Music.Instance.audiosorce;
+		var source = Music.Instance.audioSource;
 		return $"music {source.clip?.name} at volume {source.volume:0.##}";
 	}
 

@@ -7,7 +7,7 @@ using AssemblyCSharp;
 /// </summary>
 public class Music : MonoBehaviour {
 
-	public AudioSource audiosorce;
+	public AudioSource audioSource;
 	public AudioClip[] clip = new AudioClip[2];
 	
 	public UISlider slide;
@@ -37,8 +37,8 @@ public class Music : MonoBehaviour {
 	}	
 	void Start () {
 		// Starts silent so the first track fades in.
-		audiosorce =  gameObject.AddComponent<AudioSource>();
-		audiosorce.volume=0;
+		audioSource =  gameObject.AddComponent<AudioSource>();
+		audioSource.volume=0;
 		
 		clip[0] = Resources.Load ("StartBg") as AudioClip;
 		clip[1] = Resources.Load ("ForestBg") as AudioClip;
@@ -46,7 +46,7 @@ public class Music : MonoBehaviour {
 		slide = GameObject.Find ("MusicSlider").GetComponent<UISlider> ();
 		DontDestroyOnLoad(this.gameObject);
 		
-		audiosorce.Play ();
+		audioSource.Play ();
 		
 		TimeManager.add (UpdateTime);
 		
@@ -63,7 +63,7 @@ public class Music : MonoBehaviour {
 	}
 	
 	public void OnChange(float value){
-		audiosorce.volume = value;
+		audioSource.volume = value;
 		now_volume =value;
 	}
 	
@@ -75,31 +75,31 @@ public class Music : MonoBehaviour {
 		StartMusic(now_volume,index);
 	}
 	
-	void StartMusic(float vo,int music_index){
-		// On the same track, the volume rises by 0.1 per tick up to vo. first starts the clip once,
-		// on the first tick of the track.
+	void StartMusic(float volume,int music_index){
+		// On the same track, the source's volume rises by 0.1 per tick up to volume. first starts the
+		// clip once, on the first tick of the track.
 		if(music_index == last_index)
 		{
 			if(first){
-				audiosorce.loop =true;
-				audiosorce.clip = clip[music_index];
-				audiosorce.Play ();
+				audioSource.loop =true;
+				audioSource.clip = clip[music_index];
+				audioSource.Play ();
 				first = false;
 			}
 				
-			if(vo -audiosorce.volume>0.1f)
+			if(volume -audioSource.volume>0.1f)
 			{
-				audiosorce.volume += 0.1f;
+				audioSource.volume += 0.1f;
 			}
 			else 
-				audiosorce.volume= vo;
+				audioSource.volume= volume;
 		}else{
 			// When the track changes, the old one fades 0.1 per tick. At zero the new index is
 			// adopted, and the next tick starts the new clip.
-			if(audiosorce.volume > 0.1)
-				audiosorce.volume -= 0.1f;
+			if(audioSource.volume > 0.1)
+				audioSource.volume -= 0.1f;
 			else{
-				audiosorce.volume = 0;
+				audioSource.volume = 0;
 				last_index = music_index; 
 				first = true;
 			}

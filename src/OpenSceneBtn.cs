@@ -16,9 +16,9 @@ public class OpenSceneBtn : MonoBehaviour {
 	public GameObject round;
 	
 	/// <summary>
-	/// detla is the drag delta, clamped to ±max_speed.
+	/// delta is the horizontal drag, clamped to ±max_speed.
 	/// </summary>
-	private float detla;
+	private float delta;
 	private float speed = 0.3f;
 	
 	private float max_speed = 0.3f;
@@ -65,20 +65,20 @@ public class OpenSceneBtn : MonoBehaviour {
 	}
 			
 	void OnDrag(GameObject go,Vector2 vec){
-		detla = vec.x;
+		delta = vec.x;
 		
 		if(vec.x > max_speed)
-			detla = max_speed;
+			delta = max_speed;
 		if(vec.x < -max_speed)
-			detla = -max_speed;
+			delta = -max_speed;
 		
 		// A drag beyond ±0.2 sets the direction and adds the clamped delta to the orbit speed.
 		if(vec.x>0.2f)
 		{
-			speed = Mathf.Abs(speed)+ Mathf.Abs(detla);
+			speed = Mathf.Abs(speed)+ Mathf.Abs(delta);
 		}	
 		else if(vec.x<-0.2f)
-			speed = - Mathf.Abs(speed) - Mathf.Abs(detla);		
+			speed = - Mathf.Abs(speed) - Mathf.Abs(delta);		
 	}
 	
 	

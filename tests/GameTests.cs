@@ -233,7 +233,7 @@ public class GameTests
 	[Fact]
 	public void MusicFadesInToTheSavedVolume()
 	{
-		var source = Music.Instance.audiosorce;
+		var source = Music.Instance.audioSource;
 		float volume = source.volume;
 		Run(0.1f);
 		Assert.Equal(("StartBg", volume + 0.1f), (source.clip.name, source.volume));
@@ -250,7 +250,7 @@ public class GameTests
 	public void MusicFadesOutThenPlaysTheOtherTrack()
 	{
 		Run(1);
-		var source = Music.Instance.audiosorce;
+		var source = Music.Instance.audioSource;
 		Music.Instance.index = 1;
 		Run(0.1f);
 		Assert.Equal(("StartBg", 0.4f), (source.clip.name, (float)Math.Round(source.volume, 3)));
@@ -271,7 +271,7 @@ public class GameTests
 		Assert.Equal(0.7f, InfoVo.Instance.MusicPower);
 		Run(0.4f);
 		slider.value = 0.3f;
-		Assert.Equal((0.3f, 0.3f), (InfoVo.Instance.MusicPower, Music.Instance.audiosorce.volume));
+		Assert.Equal((0.3f, 0.3f), (InfoVo.Instance.MusicPower, Music.Instance.audioSource.volume));
 	}
 
 	[Fact]
