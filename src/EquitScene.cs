@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Weapon upgrade screen. Each of the four stats is an Item keyed by its PlayerPrefs name in hs,
+/// Weapon upgrade screen. Each of the four stats is an Item keyed by its PlayerPrefs name in items,
 /// and only the last stat button clicked receives the upgrade.
 /// </summary>
 public class EquitScene : MonoBehaviour {
@@ -86,7 +86,7 @@ public class EquitScene : MonoBehaviour {
 	/// Keys are the four stat names set in Start. Hashtable iteration order is not the insertion
 	/// order.
 	/// </summary>
-	Hashtable hs = new Hashtable();
+	Hashtable items = new Hashtable();
 	UIButton btn_Update;
 	public UILabel lvl_lbl;
 	
@@ -149,16 +149,16 @@ public class EquitScene : MonoBehaviour {
 			PlayerPrefs.SetFloat("NumDamn",1);
 		
 		
-		GameObject tmp =GameObject.Find("Gun");
+		GameObject gun =GameObject.Find("Gun");
 		// Slider child paths must match the names array, for example "GunBody/cur_slider".
-		for (int i  = 0; i<4; i++) {
-			UISlider _s_cur = tmp.transform.Find(names[i] + "/cur_slider").GetComponent<UISlider>();
-			UISlider _s_nex = tmp.transform.Find(names[i] + "/nex_slider").GetComponent<UISlider>();
-			UILabel lbl_nex = tmp.transform.Find(names[i] + "/Add").GetComponent<UILabel>();
-			UILabel lbl = tmp.transform.Find(names[i] + "/Value").GetComponent<UILabel>();
+		for (int i  = 0; i<names.Length; i++) {
+			UISlider _s_cur = gun.transform.Find(names[i] + "/cur_slider").GetComponent<UISlider>();
+			UISlider _s_nex = gun.transform.Find(names[i] + "/nex_slider").GetComponent<UISlider>();
+			UILabel lbl_nex = gun.transform.Find(names[i] + "/Add").GetComponent<UILabel>();
+			UILabel lbl = gun.transform.Find(names[i] + "/Value").GetComponent<UILabel>();
 			
-			hs.Add(names[i],new Item(lbl,lbl_nex,_s_cur,_s_nex));	
-			Item item = (Item)hs[names[i]];
+			Item item = new Item(lbl,lbl_nex,_s_cur,_s_nex);
+			items.Add(names[i],item);
 			switch (i) {
 			case 0:
 				item.num_start = PlayerPrefs.GetFloat("GunBody");
@@ -178,7 +178,7 @@ public class EquitScene : MonoBehaviour {
 				break;
 			}
 		}	
-		foreach(DictionaryEntry de in hs){
+		foreach(DictionaryEntry de in items){
 			Item item = (Item)de.Value;
 			// On entry, cur and nex are equal and the "+" label is hidden until a stat is picked.
 			item.cur.value = item.num_start/item.num_end;
@@ -233,9 +233,9 @@ public class EquitScene : MonoBehaviour {
 			InfoVo.Instance.gold-=100;
 			gold.text= InfoVo.Instance.gold.ToString();
 			
-			// name_choose is set only by BtnClick. If no stat was picked yet, hs[null] throws
+			// name_choose is set only by BtnClick. If no stat was picked yet, items[null] throws
 			// before Updata runs.
-			Item item = (Item)hs[name_choose];
+			Item item = (Item)items[name_choose];
 			item.Updata(name_choose);
 		}
 		
@@ -256,7 +256,7 @@ public class EquitScene : MonoBehaviour {
 	}	
 	
 	public void BtnClick(string name,float add,string num){
-		foreach(DictionaryEntry de in hs){
+		foreach(DictionaryEntry de in items){
 			// This compares object references. It relies on the key string and name being the same
 			// interned literal, not on string equality.
 			if(de.Key == (object)name){
