@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 public class InfoVo
 {
@@ -74,7 +73,7 @@ public class InfoVo
                 PlayerPrefs.SetFloat("MusicPower", 0.5f);
                 return 0.5f;
             }
-            return PlayerPrefs.GetFloat("MusicPower"); ;
+            return PlayerPrefs.GetFloat("MusicPower");
         }
     }
 

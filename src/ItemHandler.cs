@@ -36,7 +36,7 @@ public class ItemHandler : MonoBehaviour {
 		}
 		foreach (UIButton btn in btns) {
 			// The name must stay numeric because OnClick parses it with Convert.ToInt32.
-			btn.gameObject.name = string.Format ("{0}",count.ToString());
+			btn.gameObject.name = count.ToString();
 			UILabel[] labels = btn.gameObject.GetComponentsInChildren<UILabel>();
 			foreach(UILabel text in labels){
 				if(text.name =="NameLabel"){

@@ -13,10 +13,6 @@ public class MusicIndex : MonoBehaviour {
 	public UISlider slide;
 	Music music;
 	
-	static MusicIndex(){
-		
-	}
-	
 	void Start () {
 		if(go == null){
 			go = new GameObject("Music");

@@ -25,11 +25,6 @@ public class OpenSceneBtn : MonoBehaviour {
 	
 	public GameObject prefab;
 
-
-	static OpenSceneBtn()
-	{
-	}
-
 	// Use this for initialization
 	void Start () {
 		UIEventListener.Get (logOut.gameObject).onClick = OnClick;
@@ -112,9 +107,9 @@ public class OpenSceneBtn : MonoBehaviour {
 	/// </summary>
 	public void ShowSetting(bool b){
 		if(b)
-			setAll.gameObject.transform.localPosition = new Vector3(0,10,0);
+			setAll.transform.localPosition = new Vector3(0,10,0);
 		else 
-			setAll.gameObject.transform.localPosition = new Vector3(-1000,1000,0);
+			setAll.transform.localPosition = new Vector3(-1000,1000,0);
 	}
 	
 	void OnClick(GameObject go){

@@ -10,8 +10,6 @@ using System.Linq;
 using System.Reflection;
 using Pending = (double due, int frame, UnityEngine.MonoBehaviour owner, System.Action run);
 
-namespace UnityEngine.UI { }
-
 namespace UnityEngine
 {
 	public static class Engine
@@ -100,7 +98,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform => (Transform)components[0];
-		public GameObject gameObject => this;
 		public bool activeSelf { get; private set; } = true;
 		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive(bool value) => activeSelf = value;
