@@ -54,7 +54,7 @@ public class EquitScene : MonoBehaviour {
 		/// Applies the chosen increment and saves both the new stat value under _name and the level
 		/// under num_choose. Add must run first so that want_up and num_choose are set.
 		/// </summary>
-		public void Updata(string _name){
+		public void Update(string _name){
 			num_start += want_up;
 			PlayerPrefs.SetFloat(_name,num_start);
 			value.text = num_start.ToString();
@@ -234,9 +234,9 @@ public class EquitScene : MonoBehaviour {
 			gold.text= InfoVo.Instance.gold.ToString();
 			
 			// name_choose is set only by BtnClick. If no stat was picked yet, items[null] throws
-			// before Updata runs.
+			// before Update runs.
 			Item item = (Item)items[name_choose];
-			item.Updata(name_choose);
+			item.Update(name_choose);
 		}
 		
 		if (go.name == "Back") {
